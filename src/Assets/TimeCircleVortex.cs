@@ -31,7 +31,7 @@ public class TimeCircleVortex : MonoBehaviour
 			totime=turn;
 			outship=(GameObject)Instantiate((Object)inship, squaremeta.transform.position, Quaternion.identity);
 			Ship outshipscript=(Ship)outship.GetComponent(typeof(Ship));
-			outshipscript.BeginAt(this.gameObject, turn, 999);
+			outshipscript.BeginAt(location, turn, 999);
 			outshipscript.ChangeTimeView(turn);
 			squaremeta.playingpiece=outship;
 			if(fromtime>totime)
