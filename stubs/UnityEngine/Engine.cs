@@ -71,13 +71,16 @@ namespace UnityEngine
 				float enter = float.MinValue, exit = float.MaxValue;
 				for (int i = 0; i < 3; i++)
 				{
-					float near = (box.Side(i, -1) - origin[i]) / d[i], far = (box.Side(i, 1) - origin[i]) / d[i];
-					if (d[i] == 0 && (near > 0 || far < 0))
-						exit = -1;
-					else if (d[i] != 0)
+					float low = box.Side(i, -1) - origin[i], high = box.Side(i, 1) - origin[i];
+					if (d[i] == 0)
 					{
-						enter = Math.Max(enter, Math.Min(near, far));
-						exit = Math.Min(exit, Math.Max(near, far));
+						if (low > 0 || high < 0)
+							exit = -1;
+					}
+					else
+					{
+						enter = Math.Max(enter, Math.Min(low / d[i], high / d[i]));
+						exit = Math.Min(exit, Math.Max(low / d[i], high / d[i]));
 					}
 				}
 				if (enter > 0 && enter <= exit && enter <= distance)
