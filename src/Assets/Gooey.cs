@@ -36,7 +36,7 @@ public class Gooey : MonoBehaviour
 				GUI.skin.box.normal.background = bgTex;
 				GUI.Box (bgBox, GUIContent.none);
 				
-				float sliderValue = (float)mSliderValue;
+				float sliderValue = mSliderValue;
 				sliderValue = GUI.HorizontalScrollbar (new Rect (bgBox.x + 15, bgBox.y + 10, w-30, 15), sliderValue, 1.0F, 0.0F, 11.0f);
 				mSliderValue = (int)Mathf.Floor (sliderValue + 0.5f);
 

@@ -8,8 +8,8 @@ public class Grid : MonoBehaviour
 		{
 				for (int y=0; y<16; y++)
 						for (int x=0; x<16; x++) {
-								GameObject square=(GameObject)(Instantiate (Resources.Load ("GridBox"), new Vector3 (10*x, 0, 10*y), Quaternion.identity));
-								square.name = ("grid["+x+","+y+"]");
+								GameObject square=(GameObject)Instantiate (Resources.Load ("GridBox"), new Vector3 (10*x, 0, 10*y), Quaternion.identity);
+								square.name = "grid["+x+","+y+"]";
 						}
 		}
 		void Update ()

@@ -8,14 +8,14 @@ public class GridClick : MonoBehaviour
 		{
 				if(Random.Range(0,20)==2)
 				{
-					playingpiece=(GameObject)Instantiate(Resources.Load("RedShip"), transform.gameObject.transform.position, Quaternion.identity);
+					playingpiece=(GameObject)Instantiate(Resources.Load("RedShip"), transform.position, Quaternion.identity);
 					Ship ship=(Ship)playingpiece.GetComponent(typeof(Ship));
 					ship.BeginAt(this.gameObject, 0, 999);	
 					ship.ChangeTimeView(0);
 				}
 				else if(Random.Range(0,20)==2)
 				{
-					playingpiece=(GameObject)Instantiate(Resources.Load("YellowShip"), transform.gameObject.transform.position, Quaternion.identity);
+					playingpiece=(GameObject)Instantiate(Resources.Load("YellowShip"), transform.position, Quaternion.identity);
 					Ship ship=(Ship)playingpiece.GetComponent(typeof(Ship));
 					ship.BeginAt(this.gameObject, 0, 999);	
 					ship.ChangeTimeView(0);

@@ -29,7 +29,7 @@ public class TimeCircleVortex : MonoBehaviour
 				return -1;
 			
 			totime=turn;
-			outship=(GameObject)Instantiate((Object)inship, squaremeta.transform.position, Quaternion.identity);
+			outship=(GameObject)Instantiate(inship, squaremeta.transform.position, Quaternion.identity);
 			Ship outshipscript=(Ship)outship.GetComponent(typeof(Ship));
 			outshipscript.BeginAt(location, turn, 999);
 			outshipscript.ChangeTimeView(turn);

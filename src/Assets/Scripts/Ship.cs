@@ -50,12 +50,12 @@ public class Ship : MonoBehaviour {
 			transform.rotation = qhistory[time];
 
 			if(lasttime != -1 && time > createdAt) {
-				GridClick prevframe = ((GridClick)history[lasttime].GetComponent(typeof(GridClick)));
+				GridClick prevframe = (GridClick)history[lasttime].GetComponent(typeof(GridClick));
 				if(prevframe.playingpiece == gameObject) {
 					prevframe.playingpiece = null;
 				}
 			}
-			GridClick clickscript = ((GridClick)history[time].GetComponent(typeof(GridClick)));
+			GridClick clickscript = (GridClick)history[time].GetComponent(typeof(GridClick));
 			clickscript.playingpiece = gameObject;
 		}
 		// Dead or not-created-yet-ships are hidden  
@@ -93,7 +93,7 @@ public class Ship : MonoBehaviour {
 			targetRotation = Quaternion.LookRotation(target.transform.position - transform.position);
 
 			GameObject lineobj = (GameObject)Instantiate(Resources.Load("Line"), gameObject.transform.position, Quaternion.identity);
-			LineRenderer targetline = (LineRenderer)lineobj.GetComponent<LineRenderer>();
+			LineRenderer targetline = lineobj.GetComponent<LineRenderer>();
 			targetline.SetPosition(0, transform.position);
 			targetline.SetPosition(1, target.transform.position);
 
@@ -117,7 +117,7 @@ public class Ship : MonoBehaviour {
 			lineobj.name = "line";
 
 			if(!okay) {
-				Destroy(lineobj.gameObject);
+				Destroy(lineobj);
 				target = null;
 			}
 		} else {
