@@ -36,9 +36,9 @@ public class Laser : MonoBehaviour
 
 				RaycastHit []allhits=Physics.RaycastAll(starthistory[turn + 1], endhistory [turn + 1]-starthistory[turn + 1], 40);
 				foreach (RaycastHit hit in allhits) {
-						GridClick hitship = (GridClick)hit.transform.GetComponent (typeof(GridClick));
-						if (hitship.playingpiece) {
-								Ship shipscript = (Ship)hitship.playingpiece.GetComponent (typeof(Ship));
+						GridClick hitsquare = (GridClick)hit.transform.GetComponent (typeof(GridClick));
+						if (hitsquare.playingpiece) {
+								Ship shipscript = (Ship)hitsquare.playingpiece.GetComponent (typeof(Ship));
 								shipscript.HitByLaser (turn, this);
 						}
 				}

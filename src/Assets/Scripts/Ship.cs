@@ -242,11 +242,11 @@ public class Ship : MonoBehaviour {
 				continue;
 			}
 
-			Ship taunt = (Ship)clickscript.playingpiece.GetComponent(typeof(Ship));
-			if(taunt.team != 1) {
+			Ship othership = (Ship)clickscript.playingpiece.GetComponent(typeof(Ship));
+			if(othership.team != 1) {
 				continue; // don't go after my own pieces
 			}
-			if(taunt.deadAt <= turn) {
+			if(othership.deadAt <= turn) {
 				continue; // destroyed
 			}
 
